@@ -54,10 +54,10 @@ namespace LanDockServer
         {
             int attribute = 1;
             // DWM returns a nonzero HRESULT when it rejects attribute 20, and the call then
-            // retries with attribute 19. The size 4 is sizeof(int).
-            if (DwmSetWindowAttribute(handle, DWMWA_USE_IMMERSIVE_DARK_MODE, ref attribute, 4) != 0)
+            // retries with attribute 19.
+            if (DwmSetWindowAttribute(handle, DWMWA_USE_IMMERSIVE_DARK_MODE, ref attribute, sizeof(int)) != 0)
             {
-                DwmSetWindowAttribute(handle, DWMWA_USE_IMMERSIVE_DARK_MODE_BEFORE_20H1, ref attribute, 4);
+                DwmSetWindowAttribute(handle, DWMWA_USE_IMMERSIVE_DARK_MODE_BEFORE_20H1, ref attribute, sizeof(int));
             }
         }
 
